@@ -25,6 +25,7 @@ public static class Program
 			}
 			else if (!boosted && ball.rigidbody.velocity.y < 0)
 			{
+				// Boost once a flight as the ball starts to fall; the first drop ignores it.
 				boosted = true;
 				Tap();
 			}
