@@ -57,7 +57,7 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
-		public Component AddComponent (Type type)
+		Component AddComponent (Type type)
 		{
 			Component component = (Component)Activator.CreateInstance(type);
 			component.gameObject = this;
