@@ -32,7 +32,7 @@ namespace UnityEngine
 		public bool enabled = true;
 
 		internal float radius { get { return 0.5f * transform.localScale.x; } }
-		internal bool live { get { return enabled && gameObject.active && GameObject.scene.Contains(gameObject); } }
+		internal bool live { get { return enabled && gameObject.active; } }
 	}
 
 	public struct Ray
