@@ -131,7 +131,6 @@ public class PlanetHopper: MonoBehaviour {
 			anim = true;
 			transform.position = newPos; 
 			transform.rotation = newRotation;
-			rigidbody.isKinematic = true;
 			transform.parent = other.transform;
 			attached = true;
 			attachedPlanet = other.gameObject;	
@@ -139,6 +138,7 @@ public class PlanetHopper: MonoBehaviour {
 			// The sign of the z cross product between the incoming velocity (rotated by the bias)
 			// and the centre direction picks the spin direction; the speed magnitude is kept.
 			Vector3 kruis = Vector3.Cross(Quaternion.Euler(0, 0, -CCCWBiasDegrees) * rigidbody.velocity, balk);
+			rigidbody.isKinematic = true;
 			float abs = Mathf.Abs(other.GetComponent<Rotate>().rotationVector.z);
 			other.GetComponent<Rotate>().rotationVector.z = Mathf.Sign(kruis.z) * abs;
 			other.GetComponent<Rotate>().spinning = true;
@@ -177,6 +177,7 @@ public class PlanetHopper: MonoBehaviour {
 			planet.renderer.material.color = i*kleur1 + (1-i)*kleur2;
 			yield return new WaitForSeconds(0.05f);
 		}
+		planet.renderer.material.color = kleur1;
 
 	
 		}

@@ -237,7 +237,6 @@ public class playerScriptArcade : MonoBehaviour {
 					transform.rotation = rot;
 			
 					//Attach
-					rigidbody.isKinematic = true;
 					transform.parent = other.transform;
 					attached = true;
 					attachedPlanet = other.gameObject;
@@ -249,6 +248,7 @@ public class playerScriptArcade : MonoBehaviour {
 					// the ball is carried in the direction it arrived; velocity is rotated by the
 					// bias first.
 					Vector3 planetDirectionNormal = Vector3.Cross (Quaternion.Euler (0, 0, -CCCWBiasDegrees) * rigidbody.velocity, planetDirection);
+					rigidbody.isKinematic = true;
 			
 					float signedZRotation = Mathf.Abs (other.GetComponent<Rotate> ().rotationVector.z);
 					other.GetComponent<Rotate> ().rotationVector.z = Mathf.Sign (planetDirectionNormal.z) * signedZRotation;
@@ -305,6 +305,7 @@ public class playerScriptArcade : MonoBehaviour {
 			
 			yield return new WaitForSeconds( 0.05f );
 		}
+		planet.renderer.material.color = kleur1;
 	}
 	
 }

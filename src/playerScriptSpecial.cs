@@ -148,7 +148,6 @@ public class playerScriptSpecial : MonoBehaviour {
 			transform.rotation = rot;
 			
 			// Attach
-			rigidbody.isKinematic = true;
 			transform.parent = other.transform;
 			attached = true;
 			attachedPlanet = other.gameObject;
@@ -157,6 +156,7 @@ public class playerScriptSpecial : MonoBehaviour {
 			// Spin sign picked as in the arcade ball so the planet carries the ball the way it
 			// came in.
 			Vector3 planetDirectionNormal = Vector3.Cross(Quaternion.Euler(0, 0, -CCCWBiasDegrees) * rigidbody.velocity, planetDirection);
+			rigidbody.isKinematic = true;
 			
 			float signedZRotation = Mathf.Abs(other.GetComponent<Rotate>().rotationVector.z);
 			other.GetComponent<Rotate>().rotationVector.z = Mathf.Sign(planetDirectionNormal.z) * signedZRotation;
@@ -197,6 +197,7 @@ public class playerScriptSpecial : MonoBehaviour {
 			
 			yield return new WaitForSeconds( 0.05f );
 		}
+		planet.renderer.material.color = kleur1;
 	}
 	
 }

@@ -22,6 +22,15 @@ public class BallTests : SceneTest
 		AssertNear(Vector3.Cross(new Vector3(0, 0, 90 * Mathf.Deg2Rad), (ball.transform.position - planet.position).normalized * 2), ball.rigidbody.velocity);
 	}
 
+	// A ball that lands while it moves right turns the planet clockwise and is carried on to the right.
+	static void AssertLandingMovingRightSpinsClockwise (Component ball, string planetName)
+	{
+		Rotate planet = GameObject.Find(planetName).GetComponent<Rotate>();
+		ball.rigidbody.velocity = new Vector3(1, 0, 0);
+		Land(ball.transform);
+		Assert.Equal(-90, planet.rotationVector.z);
+	}
+
 	// A level scene: a planet at the origin and the ball above it.
 	static T Ball<T> (Vector3 position) where T : MonoBehaviour
 	{
@@ -61,6 +70,9 @@ public class BallTests : SceneTest
 		Assert.Equal(2.5f, (ball.transform.position - planet.transform.position).magnitude, 3);
 		Assert.True(ball.transform.position.x < landed.x - 0.5f);
 		Assert.Equal("20", ball.scoreDisplay.GetComponent<TextMesh>().text);
+
+		Host.Open("arcade");
+		AssertLandingMovingRightSpinsClockwise(Program.BuildArcade(), "planet0");
 	}
 
 	[Fact]
@@ -120,6 +132,11 @@ public class BallTests : SceneTest
 			up.z = 0;
 			AssertNear(before + Physics.gravity * Time.deltaTime + 10 * up.normalized, ball.rigidbody.velocity);
 		}
+
+		Host.Open("level1");
+		ball = Ball<playerScriptSpecial>(new Vector3(0, 3, 0));
+		ball.boomPrefab = Program.Effect();
+		AssertLandingMovingRightSpinsClockwise(ball, "planet");
 	}
 
 	[Fact]
@@ -148,6 +165,9 @@ public class BallTests : SceneTest
 		Program.Tap();
 		Host.Frame();
 		AssertNear(before + Physics.gravity * Time.deltaTime + 20 * new Vector3(0.5f, 0.8f, 0).normalized, ball.rigidbody.velocity);
+
+		Host.Open("level1");
+		AssertLandingMovingRightSpinsClockwise(Ball<PlanetHopper>(new Vector3(0, 3, 0)), "planet");
 	}
 
 	[Fact]

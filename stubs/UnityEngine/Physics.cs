@@ -12,9 +12,16 @@ namespace UnityEngine
 
 	public sealed class Rigidbody : Component
 	{
-		public bool isKinematic;
+		bool kinematic;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
+
+		// A body made kinematic is moved only by its transform, so it keeps no velocity.
+		public bool isKinematic
+		{
+			get { return kinematic; }
+			set { kinematic = value; if (value) velocity = Vector3.zero; }
+		}
 
 		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force)
 		{
