@@ -22,7 +22,7 @@ public class CameraPanner : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			// Escape, which is also the Android back button, loads build index 1.
-			Application.LoadLevel((int)1);
+			Application.LoadLevel(1);
 		}
 		if (Input.touchCount > 0)
 		{
@@ -61,7 +61,7 @@ public class CameraPanner : MonoBehaviour
 				if (lastMove < maxMove)
 				{
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
-					RaycastHit hitInfo = default(RaycastHit);
+					RaycastHit hitInfo;
 					if (Physics.Raycast(ray, out hitInfo))
 					{
 						StartCoroutine_Auto (gotoLevel(hitInfo.collider.gameObject.name));
@@ -85,7 +85,7 @@ public class CameraPanner : MonoBehaviour
 	
 	public virtual IEnumerator gotoLevel (string levelName)
 	{
-		yield return (WaitForSeconds)new WaitForSeconds(0.4f);
-		Application.LoadLevel((string)levelName);
+		yield return new WaitForSeconds(0.4f);
+		Application.LoadLevel(levelName);
 	}
 }

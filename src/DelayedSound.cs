@@ -17,7 +17,7 @@ public class DelayedSound : MonoBehaviour
 	
 	public virtual IEnumerator playSoundAfterTime ()
 	{
-		yield return (WaitForSeconds)new WaitForSeconds(waitTime);
+		yield return new WaitForSeconds(waitTime);
 		// Needs an AudioSource on this object. Plays at volume 0.7, waitTime seconds after Start.
 		audio.PlayOneShot(sound, 0.7f);
 	}

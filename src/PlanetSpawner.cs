@@ -20,7 +20,7 @@ public class PlanetSpawner : MonoBehaviour
 		// A count of zero or less spawns no planets.
 		while (counter < numberOfPlanets)
 		{
-			Vector3 posTmp = new Vector3(UnityEngine.Random.Range(xPosMin, xPosMax), UnityEngine.Random.Range(yPosMin, yPosMax), (float)0);
+			Vector3 posTmp = new Vector3(UnityEngine.Random.Range(xPosMin, xPosMax), UnityEngine.Random.Range(yPosMin, yPosMax), 0);
 			Transform p = (Transform)Instantiate(planet, posTmp, planet.rotation);
 			float rotSpeed = UnityEngine.Random.Range(0, 1f);
 			// Each channel stays between 0.65 and 0.9, so tints are muted and never dark or fully

@@ -16,10 +16,10 @@ public class TouchLevelLoader : MonoBehaviour
 		if (Input.touchCount > 0)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
-			RaycastHit hitInfo = default(RaycastHit);
+			RaycastHit hitInfo;
 			if (Physics.Raycast(ray, out hitInfo))
 			{
-				Application.LoadLevel((string)hitInfo.collider.gameObject.name);
+				Application.LoadLevel(hitInfo.collider.gameObject.name);
 			}
 		}
 	}

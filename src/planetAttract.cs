@@ -15,7 +15,7 @@ public class planetAttract : MonoBehaviour
 		astro = GameObject.Find("Astronaut").transform;
 		// The squared reach is cached so it can be compared with sqrMagnitude without a square
 		// root.
-		squareReach = Mathf.Pow(reach, (float)2);
+		squareReach = Mathf.Pow(reach, 2);
 	}
 	
 	public virtual void Update ()
