@@ -80,9 +80,8 @@ public class PlanetHopper: MonoBehaviour {
 		// Camera z is the more negative of -2|y| and -cameraDistance, so it pulls back once |y|
 		// exceeds cameraDistance/2 (15 by default).
 		float beweeg = Mathf.Min(- Mathf.Abs(2* transform.position.y),  -cameraDistance);
-		Vector3 test = Camera.main.transform.position;
-		test.z = beweeg;
-		Camera.main.transform.position = test;
+		camPos.z = beweeg;
+		Camera.main.transform.position = camPos;
 		Camera.main.fieldOfView = 9;
 	}
 	public void ReleaseFromPlanet()
@@ -111,7 +110,7 @@ public class PlanetHopper: MonoBehaviour {
 		else
 		{
 			rigidbody.AddForce(boostSpeed * boostDir.normalized, ForceMode.VelocityChange);
-			Transform boost = (Transform)Instantiate(boostPrefab, transform.position, transform.rotation);
+			Instantiate(boostPrefab, transform.position, transform.rotation);
 		}
 	}
 	

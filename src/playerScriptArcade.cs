@@ -210,7 +210,7 @@ public class playerScriptArcade : MonoBehaviour {
 								velocity.y = Mathf.Max (boost.y, velocity.y);
 								rigidbody.velocity = velocity;
 
-								Transform boostingEffectObject = Instantiate (boostPrefab, transform.position, transform.rotation) as Transform;
+								Instantiate (boostPrefab, transform.position, transform.rotation);
 
 								doubleJumped = true;
 						}

@@ -127,7 +127,7 @@ public class playerScriptSpecial : MonoBehaviour {
 			Vector3 up = transform.up - Vector3.Dot( transform.up, new Vector3( 0, 0, 1 ) ) * ( new Vector3( 0, 0, 1 ) );
 			rigidbody.AddForce( boostSpeed * ( up.normalized ), ForceMode.VelocityChange);
 
-			Transform boostingEffectObject = Instantiate(boostPrefab, transform.position, transform.rotation) as Transform;
+			Instantiate(boostPrefab, transform.position, transform.rotation);
 		}
 	}
 	
@@ -165,7 +165,7 @@ public class playerScriptSpecial : MonoBehaviour {
 			
 			StartCoroutine( colorEffect(attachedPlanet.transform) );
 
-			Transform boostingEffectObject = Instantiate(boomPrefab, transform.position, transform.rotation) as Transform;
+			Instantiate(boomPrefab, transform.position, transform.rotation);
 		}
 		if (other.tag == "end" && attachedPlanet != other.gameObject) {
 			LevelIndex =  Application.loadedLevel + 1;

@@ -23,13 +23,13 @@ public class pointsScript : MonoBehaviour {
 		{
 			Vector3 position = transform.position;
 			// Rise speed grows with the frame count: (1 + i) units per second.
-			position.y += (1 + i) * Time.deltaTime *1;
+			position.y += (1 + i) * Time.deltaTime;
 			transform.position = position;
 			TextMesh text = (TextMesh)GetComponent (typeof(TextMesh));
 			Color fade = text.color;
-			fade.a -= 0.1f * Time.deltaTime * 1;
+			fade.a -= 0.1f * Time.deltaTime;
 
-			((TextMesh)(GetComponent (typeof(TextMesh)))).color = fade;
+			text.color = fade;
 
 			yield return null;
 		}
