@@ -250,8 +250,8 @@ public class playerScriptArcade : MonoBehaviour {
 					Vector3 planetDirectionNormal = Vector3.Cross (Quaternion.Euler (0, 0, -CCCWBiasDegrees) * rigidbody.velocity, planetDirection);
 					rigidbody.isKinematic = true;
 			
-					float signedZRotation = Mathf.Abs (other.GetComponent<Rotate> ().rotationVector.z);
-					other.GetComponent<Rotate> ().rotationVector.z = Mathf.Sign (planetDirectionNormal.z) * signedZRotation;
+					float zRotationSpeed = Mathf.Abs (other.GetComponent<Rotate> ().rotationVector.z);
+					other.GetComponent<Rotate> ().rotationVector.z = Mathf.Sign (planetDirectionNormal.z) * zRotationSpeed;
 			
 					other.GetComponent<Rotate> ().spinning = true;
 			
@@ -262,12 +262,12 @@ public class playerScriptArcade : MonoBehaviour {
 
 					// Points use the streak after this landing: awesomeness 2.4 gives (2+1)*10 =
 					// 30.
-					var pointa = (Mathf.Floor(awesomeness) + 1) * 10;
+					var points = (Mathf.Floor(awesomeness) + 1) * 10;
 
-					score += pointa;
+					score += points;
 			
 					Transform planetPointsTextObject = Instantiate (planetPointsText, lastPlanet.position, Quaternion.identity) as Transform;
-					planetPointsTextObject.GetComponent<TextMesh> ().text = pointa.ToString ();
+					planetPointsTextObject.GetComponent<TextMesh> ().text = points.ToString ();
 
 					audio.PlayOneShot (pointsSound, 0.5f);
 			}

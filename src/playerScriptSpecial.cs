@@ -158,8 +158,8 @@ public class playerScriptSpecial : MonoBehaviour {
 			Vector3 planetDirectionNormal = Vector3.Cross(Quaternion.Euler(0, 0, -CCCWBiasDegrees) * rigidbody.velocity, planetDirection);
 			rigidbody.isKinematic = true;
 			
-			float signedZRotation = Mathf.Abs(other.GetComponent<Rotate>().rotationVector.z);
-			other.GetComponent<Rotate>().rotationVector.z = Mathf.Sign(planetDirectionNormal.z) * signedZRotation;
+			float zRotationSpeed = Mathf.Abs(other.GetComponent<Rotate>().rotationVector.z);
+			other.GetComponent<Rotate>().rotationVector.z = Mathf.Sign(planetDirectionNormal.z) * zRotationSpeed;
 			
 			other.GetComponent<Rotate>().spinning = true;
 			
