@@ -97,7 +97,7 @@ public class playerScriptSpecial : MonoBehaviour {
 			Camera.main.transform.position = new Vector3(cam, Camera.main.transform.position.y, Camera.main.transform.position.z);
 		}
 
-		float zCoord = Mathf.Min( -Mathf.Abs( 2.0f * transform.position.y ) , -30);
+		float zCoord = Mathf.Min( -Mathf.Abs( 2.0f * transform.position.y ) , -cameraDistance);
 		Camera.main.transform.position = new Vector3( Camera.main.transform.position.x, Camera.main.transform.position.y, zCoord );
 	}
 	
@@ -124,7 +124,7 @@ public class playerScriptSpecial : MonoBehaviour {
 		} else {
 			// Boosts along the ball's up direction with its z part removed, keeping motion in the
 			// play plane.
-			Vector3 up = transform.up - Vector3.Dot( transform.up, new Vector3( 0, 0, 1 ) ) * ( new Vector3( 0, 0, 1 ) );
+			Vector3 up = transform.up - Vector3.Dot( transform.up, Vector3.forward ) * Vector3.forward;
 			rigidbody.AddForce( boostSpeed * ( up.normalized ), ForceMode.VelocityChange);
 
 			Instantiate(boostPrefab, transform.position, transform.rotation);
